@@ -75,8 +75,8 @@ public static class Levels
 	
 	static void MainCamera()
 	{
-		GameObject camera = Tagged("Main Camera", new Vector3(0, 5, -15));
-		camera.tag = "MainCamera";
+		GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
+		camera.transform.position = new Vector3(0, 5, -15);
 		camera.AddComponent<Camera>();
 	}
 	

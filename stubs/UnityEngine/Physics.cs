@@ -78,9 +78,10 @@ namespace UnityEngine
 			{
 				if(!c.isTrigger)
 					continue;
-				if(Overlaps(c) && triggersInside.Add(c))
+				bool inside = Overlaps(c);
+				if(inside && triggersInside.Add(c))
 					c.gameObject.SendMessage("OnTriggerEnter", this);
-				else if(!Overlaps(c) && triggersInside.Remove(c))
+				else if(!inside && triggersInside.Remove(c))
 					c.gameObject.SendMessage("OnTriggerExit", this);
 			}
 		}
