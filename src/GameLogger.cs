@@ -24,7 +24,7 @@ public class GameLogger : MonoBehaviour
 		if(!instance)
 		{	
 			instance = FindObjectOfType(typeof(GameLogger)) as GameLogger;			
-			DontDestroyOnLoad(container);
+			DontDestroyOnLoad(instance);
 		}
 		
 		if(!instance)

@@ -18,13 +18,13 @@ public class GoalPortal : MonoBehaviour
 	void OnTriggerEnter(Collider collider)
 	{
 		MorphyController controller = FindObjectOfType(typeof(MorphyController)) as MorphyController;
-		// Only the controlled form can win; any other collider is ignored for winning.
+		// Only the controlled form can win; any other collider is ignored.
 		if(controller && controller.controlledMorphy == collider.gameObject)
 		{
 			GameLogger.GetInstance().WinGame();
+			
+			// Sets the threshold that LoadLevel buttons compare against to unlock their level.
+			GameLogger.GetInstance().level = nextLevel;
 		}
-		
-		// Sets the threshold that LoadLevel buttons compare against to unlock their level.
-		GameLogger.GetInstance().level = nextLevel;
 	}
 }

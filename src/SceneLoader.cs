@@ -42,7 +42,7 @@ public class SceneLoader : MonoBehaviour
 		return instance;
 	}
 	
-	void Start()
+	void Awake()
 	{
 		// The overloads that take an AudioClip play through audio, which needs this AudioSource.
 		gameObject.AddComponent(typeof(AudioSource));

@@ -10,8 +10,6 @@ public class ScreenTests : GameTest
 	public void Level1IsAlwaysOpenAndAClickStartsTheTransitionInGame()
 	{
 		Application.LoadLevel("level_select");
-		// A click waits for SceneLoader's Start, the frame after the buttons create it.
-		Play(2);
 		Click("Level1");
 		Assert.Equal(GameState.GAME, Logger.GetCurrentState());
 		Assert.True(SceneLoader.GetInstance().loading);
@@ -40,6 +38,26 @@ public class ScreenTests : GameTest
 		Click(button);
 		Play(110);
 		Assert.Equal(level, Application.loadedLevelName);
+	}
+	
+	[Fact]
+	public void ANewLoaderPlaysAClipAndLoadsTheLevelBeforeItsFirstFrame()
+	{
+		Application.LoadLevel("level_select");
+		SceneLoader.GetInstance().LoadLevel("level1", new AudioClip());
+		Play(110);
+		Assert.Equal("level1", Application.loadedLevelName);
+	}
+	
+	[Fact]
+	public void ALoggerPlacedInTheSceneIsKeptAcrossLoads()
+	{
+		GameLogger placed = new GameObject("GameLogger").AddComponent<GameLogger>();
+		Assert.Same(placed, Logger);
+		Logger.level = 2;
+		Application.LoadLevel("level_select");
+		Assert.Same(placed, Logger);
+		Assert.Equal(2, Logger.level);
 	}
 	
 	[Theory]
@@ -103,7 +121,6 @@ public class ScreenTests : GameTest
 		Assert.Equal(GameState.GAME, Logger.GetCurrentState());
 		Object.Destroy(other);
 		
-		Logger.level = 0;
 		Form.transform.position = goal;
 		Play(2);
 		Assert.Equal(GameState.WIN, Logger.GetCurrentState());

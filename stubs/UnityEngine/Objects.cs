@@ -50,8 +50,13 @@ namespace UnityEngine
 				c.gameObject.components.Remove(c);
 		}
 
+		/// <summary>
+		/// Keeps the object, or a component's object, through level loads.
+		/// </summary>
 		public static void DontDestroyOnLoad(Object o)
 		{
+			if(o is Component c)
+				o = c.gameObject;
 			if(o is GameObject g)
 				g.kept = true;
 		}
